@@ -7,7 +7,6 @@ using RhinoXNA.RhinoGraphics.Rhino2D;
 using RhinoXNA;
 using RhinoXNA.RhinoUtilities;
 using RhinoXNA.RhinoGameObjects;
-using RhinoXNA.RhinoPhysicsUtilities;
 using AsteroidsGame.Base_Objects;
 
 namespace AsteroidsGame.Game_Objects

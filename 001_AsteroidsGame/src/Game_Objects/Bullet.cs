@@ -6,7 +6,6 @@ using RhinoXNA;
 using RhinoXNA.RhinoUtilities;
 
 using RhinoXNA.RhinoGameObjects;
-using RhinoXNA.RhinoPhysicsUtilities;
 
 using AsteroidsGame.Base_Objects;
 

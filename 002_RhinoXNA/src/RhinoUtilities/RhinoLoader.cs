@@ -6,7 +6,6 @@ using System.IO;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Storage;
 using RhinoXNA.RhinoGameObjects;
 using RhinoXNA.RhinoGraphics.Rhino2D;
 using RhinoXNA.RhinoGraphics.Rhino2D.RhinoHUD;
@@ -170,7 +169,7 @@ namespace RhinoXNA.RhinoUtilities
             try
             {
                 // Content files are read from the Content folder under the title location.
-                using (StreamReader reader = new StreamReader(StorageContainer.TitleLocation + "\\Content\\" + fileToLoad))
+                using (StreamReader reader = new StreamReader(TitleContainer.OpenStream("Content\\" + fileToLoad)))
                 {
                     String line = "";
 
@@ -185,10 +184,9 @@ namespace RhinoXNA.RhinoUtilities
                             // A type key missing from the properties file makes the Hashtable
                             // return null, which throws here, and the whole load then fails.
                             String type = types[parameters[0]].ToString();
-                            // Types are looked up in the entry executable in the current
-                            // directory, so classes named in properties files must live in the
-                            // game's exe.
-                            Assembly _asm = Assembly.LoadFile(System.IO.Directory.GetCurrentDirectory()+"\\"+Assembly.GetEntryAssembly().FullName.Substring(0,Assembly.GetEntryAssembly().FullName.IndexOf(","))+".exe");
+                            // Types are looked up in the game's entry assembly, so classes
+                            // named in properties files must live in the game.
+                            Assembly _asm = Assembly.GetEntryAssembly();
                             Type _type = _asm.GetType(type);
 
                             // An unknown class name is skipped silently rather than raising an
@@ -228,7 +226,7 @@ namespace RhinoXNA.RhinoUtilities
 
             try
             {
-                using (StreamReader reader = new StreamReader(StorageContainer.TitleLocation + "\\Content\\" + fileToLoad))
+                using (StreamReader reader = new StreamReader(TitleContainer.OpenStream("Content\\" + fileToLoad)))
                 {
                     String line = "";
 
@@ -239,7 +237,7 @@ namespace RhinoXNA.RhinoUtilities
                         if (!parameters[0].StartsWith("'") && line.Replace(" ", "") != "")
                         {
                             String type = types[parameters[0]].ToString();
-                            Assembly _asm = Assembly.LoadFile(System.IO.Directory.GetCurrentDirectory() + "\\" + Assembly.GetEntryAssembly().FullName.Substring(0, Assembly.GetEntryAssembly().FullName.IndexOf(",")) + ".exe");
+                            Assembly _asm = Assembly.GetEntryAssembly();
                             Type _type = _asm.GetType(type);
 
                             if (_type != null)
@@ -273,7 +271,7 @@ namespace RhinoXNA.RhinoUtilities
 
             try
             {
-                using (StreamReader reader = new StreamReader(StorageContainer.TitleLocation + "\\Content\\" + propertiesFile))
+                using (StreamReader reader = new StreamReader(TitleContainer.OpenStream("Content\\" + propertiesFile)))
                 {
                     String line = "";
 
