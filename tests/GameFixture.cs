@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using AsteroidsGame.Base_Objects;
+using RhinoXNA;
+using RhinoXNA.RhinoGameObjects;
+using RhinoXNA.RhinoGraphics.Rhino2D;
+using Xunit;
+
+namespace AsteroidsGame.Tests
+{
+    /// <summary>
+    /// Every test shares the one running game and its singletons, so they all run in this
+    /// collection, one after another on one thread (xunit.runner.json), which is also the game's
+    /// GL thread.
+    /// </summary>
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+
+    /// <summary>
+    /// The real game with its protected Update and Draw reachable, so a test can step it with the
+    /// game time that it chooses.
+    /// </summary>
+    public class SteppedGame : AsteroidsGame
+    {
+        private TimeSpan _total;
+
+        public void Step(int frames = 1, int milliseconds = 16)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                _total += TimeSpan.FromMilliseconds(milliseconds);
+                GameTime gameTime = new GameTime(_total, TimeSpan.FromMilliseconds(milliseconds));
+                Update(gameTime);
+                Draw(gameTime);
+            }
+        }
+    }
+
+    public class GameFixture : IDisposable
+    {
+        private readonly List<Keys> _keys;
+
+        public SteppedGame Game { get; }
+
+        public GameFixture()
+        {
+            // The loader finds the load files' classes in the entry assembly, which is the game
+            // when it runs on its own.
+            Assembly.SetEntryAssembly(typeof(AsteroidsGame).Assembly);
+            Game = new SteppedGame();
+            Game.RunOneFrame();
+            _keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        /// <summary>
+        /// Holds exactly these keys down, as MonoGame's keyboard state reports them.
+        /// </summary>
+        public void Hold(params Keys[] keys)
+        {
+            _keys.Clear();
+            _keys.AddRange(keys);
+        }
+
+        /// <summary>
+        /// Presses the keys for one frame and releases them for the next.
+        /// </summary>
+        public void Press(params Keys[] keys)
+        {
+            Hold(keys);
+            Game.Step();
+            Hold();
+            Game.Step();
+        }
+
+        /// <summary>
+        /// Back to a fresh main menu through the game's own reset.
+        /// </summary>
+        public void ToMainMenu()
+        {
+            Hold();
+            StateManager.Instance.Push(GameState.Reset);
+            Game.Step();
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+
+        public static T Field<T>(object owner, string name)
+        {
+            Type type = owner as Type ?? owner.GetType();
+            FieldInfo field = null;
+            for (; field == null && type != null; type = type.BaseType)
+                field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
+            return (T)field.GetValue(owner is Type ? null : owner);
+        }
+
+        public static List<RhinoMenu> Menus
+        {
+            get { return Field<List<RhinoMenu>>(RhinoXNAAdapter.Instance, "_menus"); }
+        }
+
+        public static List<IMenuItem> Items(RhinoMenu menu)
+        {
+            return Field<List<IMenuItem>>(menu, "_menuItems");
+        }
+
+        public static string Text(FontEntity font)
+        {
+            return Field<string>(font, "_text");
+        }
+    }
+}
