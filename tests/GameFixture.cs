@@ -5,9 +5,12 @@ using System.Reflection;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using AsteroidsGame.Base_Objects;
+using AsteroidsGame.Game_Objects;
+using AsteroidsGame.Levels;
 using RhinoXNA;
 using RhinoXNA.RhinoGameObjects;
 using RhinoXNA.RhinoGraphics.Rhino2D;
+using RhinoXNA.RhinoGraphics.Rhino2D.RhinoHUD;
 using Xunit;
 
 namespace AsteroidsGame.Tests
@@ -86,6 +89,39 @@ namespace AsteroidsGame.Tests
             Hold();
             StateManager.Instance.Push(GameState.Reset);
             Game.Step();
+        }
+
+        /// <summary>
+        /// Enter on the main menu's first entry: the level is built and its first frame runs.
+        /// </summary>
+        public SpaceLevel StartGame()
+        {
+            ToMainMenu();
+            Press(Keys.Enter);
+            return Assert.IsType<SpaceLevel>(RhinoXNAAdapter.Instance.Level);
+        }
+
+        public static Ship Ship
+        {
+            get { return RhinoEntityManager.Instance.Entities.OfType<Ship>().Single(); }
+        }
+
+        /// <summary>
+        /// Adds a rock to the factory the way a split does, with a handle of its own.
+        /// </summary>
+        public static Asteroid Rock(Vector2 position, Vector2 direction, int maxHealth = 4)
+        {
+            Asteroid rock = new Asteroid(new List<string> { "Asteroid", "Sprites\\asteroid",
+                "rock" + Guid.NewGuid(), position.X.ToString(), position.Y.ToString(), "0", "0.5", "0.5",
+                "0.5", "true", "0", "0", "WIDTH", "HEIGHT", maxHealth.ToString(), direction.X.ToString(),
+                direction.Y.ToString(), "0" }, false);
+            AsteroidFactory.Instance.Asteroids.Add(rock);
+            return rock;
+        }
+
+        public static string HudText(string handle)
+        {
+            return Text((FontEntity)RhinoHUDManager.Instance.Entities.Single(entity => entity.Handle == handle));
         }
 
         public void Dispose()

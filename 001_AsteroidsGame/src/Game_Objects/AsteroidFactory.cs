@@ -115,6 +115,9 @@ namespace AsteroidsGame.Game_Objects
                 }
                 for (var j = 0; j < list.Count; j++)
                 {
+                    // A pair that has already bounced is not flipped again until the two part.
+                    if (_asteroids[i].LastCollision == list[j] || list[j].LastCollision == _asteroids[i])
+                        continue;
 
                     var distance = Vector2.Zero;
 
@@ -152,8 +155,8 @@ namespace AsteroidsGame.Game_Objects
                     // flipped; otherwise X is flipped.
                     if (distance.X >= distance.Y)
                     {
-                        // Both rocks are flipped, and since the pair is found again from the other
-                        // rock's turn, one overlap can flip them twice in a frame.
+                        // Both rocks are flipped, once for each contact: from the other rock's turn,
+                        // LastCollision skips the pair.
                         _asteroids[i].MovementDirection = new Vector2(_asteroids[i].MovementDirection.X, -_asteroids[i].MovementDirection.Y);
                         list[j].MovementDirection = new Vector2(list[j].MovementDirection.X, -list[j].MovementDirection.Y);
                     }

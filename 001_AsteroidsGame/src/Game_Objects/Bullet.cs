@@ -47,14 +47,13 @@ namespace AsteroidsGame.Game_Objects {
 
             for (var i = 0; i < AsteroidFactory.Instance.Asteroids.Count; ++i)
             {
-                // A split changes the list during this loop, so index i can skip the rock that
-                // moves into its slot.
+                // A split changes the list, which is safe because the loop ends at the first
+                // hit.
                 var a = AsteroidFactory.Instance.Asteroids[i];
                 if (BasicBoundingBox.Intersects(a.BasicBoundingBox))
                 {
                     
-                    // The bullet does not stop after a hit, so in the same update it can also
-                    // damage other rocks it overlaps.
+                    // The bullet is spent by its first hit, so it damages no other rock.
                     a.Health -= 1;
                     if (!(a.Health > 0))
                     {
@@ -62,6 +61,7 @@ namespace AsteroidsGame.Game_Objects {
                     }
 
                     RhinoEntityManager.Instance.RemoveEntity(Handle);
+                    break;
                 }
 
             }

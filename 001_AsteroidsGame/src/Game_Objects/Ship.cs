@@ -154,8 +154,8 @@ namespace AsteroidsGame.Game_Objects
                 //check if hit anything
                 for (int i = 0; i < AsteroidFactory.Instance.Asteroids.Count; i++)
                 {
-                    // The loop does not stop after a hit, so several asteroids overlapping in one
-                    // frame each take a life.
+                    // A crash costs one life, so the loop stops at the first hit, before the
+                    // ship is tested again at its reset place.
                     if (BasicBoundingBox.Intersects(AsteroidFactory.Instance.Asteroids[i].BasicBoundingBox))
                     {
                         _livesLeft--;
@@ -167,6 +167,7 @@ namespace AsteroidsGame.Game_Objects
                         RhinoEntityManager.Instance.AddEntity(new Explosion(parameters));
                         GameAudioEngine.Instance.PlayExplosionSound();
                         ResetShip();
+                        break;
                     }
                 }
 
