@@ -73,6 +73,9 @@ namespace AsteroidsGame
             // Menus are removed before the level and entities are cleared, and a fresh main menu
             // is only added after everything else is emptied.
             RhinoXNAAdapter.Instance.RemoveAllMenus();
+            // The old states go too, or InGame stays on the stack and Draw builds a level under
+            // the new main menu.
+            StateManager.Instance.Clear();
             RhinoXNAAdapter.Instance.ResetLevel();
             RhinoEntityManager.Instance.Clear();
             RhinoHUDManager.Instance.Clear();
