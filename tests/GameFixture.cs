@@ -129,13 +129,22 @@ namespace AsteroidsGame.Tests
             Game.Dispose();
         }
 
+        private static FieldInfo FindField(object owner, string name)
+        {
+            FieldInfo field = null;
+            for (Type type = owner.GetType(); field == null; type = type.BaseType)
+                field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            return field;
+        }
+
         public static T Field<T>(object owner, string name)
         {
-            Type type = owner as Type ?? owner.GetType();
-            FieldInfo field = null;
-            for (; field == null && type != null; type = type.BaseType)
-                field = type.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static);
-            return (T)field.GetValue(owner is Type ? null : owner);
+            return (T)FindField(owner, name).GetValue(owner);
+        }
+
+        public static void SetField(object owner, string name, object value)
+        {
+            FindField(owner, name).SetValue(owner, value);
         }
 
         public static List<RhinoMenu> Menus
