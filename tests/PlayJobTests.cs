@@ -100,6 +100,14 @@ namespace AsteroidsGame.Tests
             Assert.True(ship.isVisible);
             _fixture.Game.Step(3, 100);
             Assert.True(ship.isVisible);
+
+            // A quarter turn right from the start heading: W then thrusts to the right.
+            _fixture.Hold(Keys.D);
+            _fixture.Game.Step(17);
+            Vector2 turned = ship.Position;
+            _fixture.Hold(Keys.W);
+            _fixture.Game.Step();
+            Assert.True(Vector2.Distance(turned + new Vector2(5, 0), ship.Position) < 0.01f);
         }
 
         [Fact]
@@ -128,6 +136,11 @@ namespace AsteroidsGame.Tests
             Assert.Equal(2, Bullets.Length);
             _fixture.Game.Step(1, 500);
             Assert.DoesNotContain(bullet, Bullets);
+
+            // Shots fired after one is gone still get handles of their own.
+            _fixture.Press(Keys.Space);
+            _fixture.Press(Keys.Space);
+            Assert.Equal(3, Bullets.Select(shot => shot.Handle).Distinct().Count());
         }
 
         [Fact]

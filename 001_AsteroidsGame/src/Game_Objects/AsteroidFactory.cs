@@ -25,6 +25,8 @@ namespace AsteroidsGame.Game_Objects
         private static volatile AsteroidFactory _manager;
         private static object syncRoot = new Object();
         private List<string> _asteroidParams;
+        // Counts every rock made, so each one gets a handle of its own.
+        private int _asteroidNumber;
 
         /// <summary>
         /// Description: The private constructor for the asteroid factory.
@@ -46,7 +48,7 @@ namespace AsteroidsGame.Game_Objects
             {
                 "Asteroid",
                 "Sprites\\asteroid",
-                "asteroid" + _asteroids.Count.ToString(),
+                "asteroid" + (_asteroidNumber++).ToString(),
                 "0",  "0",  "0", "0.5", "0.5", "0.5", "true", "0", "0", 
                 "WIDTH", "HEIGHT" // The last two values are exclusively for asteroids.
             };
@@ -205,7 +207,7 @@ namespace AsteroidsGame.Game_Objects
                     {
                         "Asteroid",
                         "Sprites\\asteroid",
-                        "asteroid" + _asteroids.Count.ToString(),
+                        "asteroid" + (_asteroidNumber++).ToString(),
                         asteroid.Position.X.ToString(), asteroid.Position.Y.ToString(), "0", 
                         (asteroid.Scale.X / 2.0f).ToString(), (asteroid.Scale.Y / 2.0f).ToString(), "0.5", "true", "0", "0", 
                         "WIDTH", "HEIGHT", (asteroid.MaxHealth / 2).ToString(), 
@@ -217,8 +219,7 @@ namespace AsteroidsGame.Game_Objects
                 
             }
 
-            // The parent is removed after its halves are added, so the halves' handles are based
-            // on the count that still includes the parent.
+            // The parent is removed after its halves are added.
             _asteroids.Remove(asteroid);
         }
 

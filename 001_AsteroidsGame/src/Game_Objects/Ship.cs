@@ -36,6 +36,10 @@ namespace AsteroidsGame.Game_Objects
         /// Shown through the LivesCount HUD entity; DrawLives must run after every change.
         /// </summary>
         private int _livesLeft = 3;
+        /// <summary>
+        /// Counts the shots fired, so each bullet gets a handle of its own.
+        /// </summary>
+        private int _shotNumber = 0;
 
         public Ship(List<string> parameters)
             : base(parameters)
@@ -96,13 +100,14 @@ namespace AsteroidsGame.Game_Objects
             if (kbs.IsKeyDown(Keys.A))
             {
                 Rotation -= MathHelper.ToRadians(5);
-                // Turn angle derived from Rotation: a Rotation of 0 gives 240 degrees.
-                float r = MathHelper.ToRadians(MathHelper.ToDegrees(Rotation) + 240);
+                // The heading is the ship's starting direction (0, -1) turned by Rotation, the
+                // angle the sprite is drawn at.
+                float r = Rotation;
                 
                 Matrix m = new Matrix();
-                m = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationZ(r);
+                m = Matrix.CreateRotationZ(r);
 
-                _movementDir = Vector2.Transform(_movementDir, m);
+                _movementDir = Vector2.Transform(new Vector2(0, -1), m);
                 // Normalized so movement speed stays at _movementSpeed however the transform
                 // scales the vector.
                 _movementDir.Normalize();
@@ -110,12 +115,12 @@ namespace AsteroidsGame.Game_Objects
             if (kbs.IsKeyDown(Keys.D))
             {
                 Rotation += MathHelper.ToRadians(5);
-                float r = MathHelper.ToRadians(MathHelper.ToDegrees(Rotation) + 240);
+                float r = Rotation;
 
                 Matrix m = new Matrix();
-                m = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationZ(r);
+                m = Matrix.CreateRotationZ(r);
 
-                _movementDir = Vector2.Transform(_movementDir, m);
+                _movementDir = Vector2.Transform(new Vector2(0, -1), m);
                 _movementDir.Normalize();
             }
         }
@@ -138,9 +143,9 @@ namespace AsteroidsGame.Game_Objects
             if (_input.CheckKeyDown(kbs, Keys.Space))
             {
                 List<string> parameters = new List<string>();
-                // Bullet handle uses the entity count, so two shots fired while the count is
-                // unchanged share a handle.
-                parameters.Add("Bullet");parameters.Add("Sprites\\shot"); parameters.Add("bullet" + RhinoEntityManager.Instance.Entities.Count); parameters.Add(Position.X.ToString()); parameters.Add(Position.Y.ToString());
+                // Each bullet's handle is numbered by its shot, since a bullet removes itself by
+                // handle.
+                parameters.Add("Bullet");parameters.Add("Sprites\\shot"); parameters.Add("bullet" + _shotNumber++); parameters.Add(Position.X.ToString()); parameters.Add(Position.Y.ToString());
                 parameters.Add(Convert.ToInt32(MathHelper.ToDegrees(Rotation)).ToString()); parameters.Add("1.0"); parameters.Add("1.0"); parameters.Add("0.7"); parameters.Add("true"); parameters.Add("0"); parameters.Add("0");parameters.Add("WIDTH");parameters.Add("HEIGHT");
                 parameters.Add(_movementDir.X.ToString()); parameters.Add(_movementDir.Y.ToString());
                 
