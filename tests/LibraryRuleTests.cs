@@ -85,6 +85,23 @@ namespace AsteroidsGame.Tests
 
             Assert.Equal(new Vector2(ship.Width, ship.Height), RhinoLoader.GetSourceRectSize(ship, "WIDTH", "height"));
             Assert.Equal(new Vector2(5, 6), RhinoLoader.GetSourceRectSize(ship, "5", "6"));
+
+            // A sprite's size is its source rectangle's, scaled.
+            StaticSprite frame = new StaticSprite(new List<string> { "Sprite", "Sprites\\ship", "frame", "100", "200", "0",
+                "2", "2", "0", "true", "0", "0", "10", "20" });
+            Assert.Equal(new Vector2(20, 40), frame.Dimensions);
+        }
+
+        [Fact]
+        public void HiddenTextDrawsNothing()
+        {
+            FontEntity text = new FontEntity(new List<string> { "Text", "Fonts\\MenuFont", "hidden", "hidden", "0", "0", "0",
+                "1", "1", "0", "false" });
+            long before = _fixture.Game.GraphicsDevice.Metrics.SpriteCount;
+
+            text.Render();
+
+            Assert.Equal(before, _fixture.Game.GraphicsDevice.Metrics.SpriteCount);
         }
 
         [Fact]

@@ -44,7 +44,9 @@ namespace RhinoXNA.RhinoGraphics.Rhino2D
 
         public override void Render()
         {
-            // Text is drawn even when isVisible is false, because Render never checks it.
+            // Hidden text is not drawn.
+            if (!isVisible)
+                return;
             SpriteBatch _sBatch = RhinoXNAAdapter.Instance.SpriteBatch;
 
             _sBatch.Begin();

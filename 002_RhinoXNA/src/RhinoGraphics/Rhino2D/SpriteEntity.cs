@@ -21,17 +21,16 @@ namespace RhinoXNA.RhinoGraphics.Rhino2D
             set { _sourceRectangle = value; }
         }
         /// <summary>
-        /// The box is offset by half the full size but spans only 90% of it, so it is anchored at
-        /// the top-left of the drawn sprite rather than centred. For example, a sprite 100 wide at
-        /// x 200 gives a box from 150 to 240.
+        /// The box spans 90% of the drawn size and is centred on Position. For example, a sprite
+        /// 100 wide at x 200 gives a box from 155 to 245.
         /// </summary>
         public Rectangle BasicBoundingBox
         {
             get
             {
                 return new Rectangle(
-                    (int)(Position.X - Width / 2),
-                    (int)(Position.Y - Height / 2),
+                    (int)(Position.X - Width * .9 / 2),
+                    (int)(Position.Y - Height * .9 / 2),
                     (int)(Width * .9),
                     (int)(Height * .9));
             }
@@ -45,13 +44,13 @@ namespace RhinoXNA.RhinoGraphics.Rhino2D
         }
         public int Height
         {
-            // Width and Height are the whole texture scaled, not SourceRect, so they are too large
-            // for a sprite sheet.
-            get { return (int)(_tex.Height * Scale.Y); }
+            // Width and Height are the drawn SourceRect scaled, so a sprite sheet gives one frame's
+            // size.
+            get { return (int)(SourceRect.Height * Scale.Y); }
         }
         public int Width
         {
-            get { return (int)(_tex.Width * Scale.X); }
+            get { return (int)(SourceRect.Width * Scale.X); }
         }
         Texture2D _tex;
         public Texture2D Texture
