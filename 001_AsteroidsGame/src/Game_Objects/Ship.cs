@@ -108,8 +108,8 @@ namespace AsteroidsGame.Game_Objects
                 m = Matrix.CreateRotationZ(r);
 
                 _movementDir = Vector2.Transform(new Vector2(0, -1), m);
-                // Normalized so movement speed stays at _movementSpeed however the transform
-                // scales the vector.
+                // Normalized so movement speed stays at _movementSpeed; a rotation keeps the length,
+                // so this only clears rounding.
                 _movementDir.Normalize();
             }
             if (kbs.IsKeyDown(Keys.D))
