@@ -102,12 +102,7 @@ namespace AsteroidsGame.Game_Objects
                 Rotation -= MathHelper.ToRadians(5);
                 // The heading is the ship's starting direction (0, -1) turned by Rotation, the
                 // angle the sprite is drawn at.
-                float r = Rotation;
-                
-                Matrix m = new Matrix();
-                m = Matrix.CreateRotationZ(r);
-
-                _movementDir = Vector2.Transform(new Vector2(0, -1), m);
+                _movementDir = Vector2.Transform(new Vector2(0, -1), Matrix.CreateRotationZ(Rotation));
                 // Normalized so movement speed stays at _movementSpeed; a rotation keeps the length,
                 // so this only clears rounding.
                 _movementDir.Normalize();
@@ -115,12 +110,7 @@ namespace AsteroidsGame.Game_Objects
             if (kbs.IsKeyDown(Keys.D))
             {
                 Rotation += MathHelper.ToRadians(5);
-                float r = Rotation;
-
-                Matrix m = new Matrix();
-                m = Matrix.CreateRotationZ(r);
-
-                _movementDir = Vector2.Transform(new Vector2(0, -1), m);
+                _movementDir = Vector2.Transform(new Vector2(0, -1), Matrix.CreateRotationZ(Rotation));
                 _movementDir.Normalize();
             }
         }
