@@ -43,7 +43,7 @@ namespace AsteroidsGame.Game_Objects
             if (isBrandNew)
             {
                 float speed;
-                float screenPos;
+                float angleOffset;
                 float randomDir;
                 Matrix matrix;
                 
@@ -59,7 +59,7 @@ namespace AsteroidsGame.Game_Objects
                     else
                         speed = -1;
 
-                    screenPos = RhinoXNAAdapter.Instance.RandomInt(10, 170);
+                    angleOffset = RhinoXNAAdapter.Instance.RandomInt(10, 170);
                     randomDir = RhinoXNAAdapter.Instance.RandomInt(1, 1001);
                     matrix = Matrix.Identity;
                     _movementDir = new Vector2();
@@ -71,13 +71,13 @@ namespace AsteroidsGame.Game_Objects
                         {
                             Position = new Vector2(RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Right + 300, RhinoXNAAdapter.Instance.SCREEN_SAFE.Right + 500),
                                 RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Top, RhinoXNAAdapter.Instance.SCREEN_SAFE.Bottom));
-                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(90 + screenPos));
+                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(90 + angleOffset));
                         }
                         else
                         {
                             Position = new Vector2(RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Left - 500, RhinoXNAAdapter.Instance.SCREEN_SAFE.Left - 300),
                                 RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Top, RhinoXNAAdapter.Instance.SCREEN_SAFE.Bottom));
-                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(270 + screenPos));
+                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(270 + angleOffset));
                         }
                     }
                     else
@@ -86,13 +86,13 @@ namespace AsteroidsGame.Game_Objects
                         {
                             Position = new Vector2(RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Left, RhinoXNAAdapter.Instance.SCREEN_SAFE.Right),
                                 RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Bottom + 300, RhinoXNAAdapter.Instance.SCREEN_SAFE.Bottom + 500));
-                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(screenPos));
+                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(angleOffset));
                         }
                         else
                         {
                             Position = new Vector2(RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Left, RhinoXNAAdapter.Instance.SCREEN_SAFE.Right),
                                 RhinoXNAAdapter.Instance.RandomInt(RhinoXNAAdapter.Instance.SCREEN_SAFE.Top - 500, RhinoXNAAdapter.Instance.SCREEN_SAFE.Top - 300));
-                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(360 - screenPos));
+                            matrix = Matrix.CreateTranslation(new Vector3(Position, 1)) * Matrix.CreateRotationY(MathHelper.ToRadians(360 - angleOffset));
                         }
                     }
                     // The direction comes from transforming the spawn position itself, so the
@@ -108,7 +108,7 @@ namespace AsteroidsGame.Game_Objects
                 // X by half the width; a list shorter than 18 entries throws.
                 Health = _maxHealth = Convert.ToInt32(parameters[14]);
                 _movementDir = new Vector2(float.Parse(parameters[15]), float.Parse(parameters[16]));
-                Position = new Vector2(Position.X + Convert.ToInt32((parameters[17])) * (Width / 2), Position.Y);
+                Position = new Vector2(Position.X + Convert.ToInt32(parameters[17]) * (Width / 2), Position.Y);
             }
 
             // Spin rate in degrees per second: 20 up to an upper bound drawn from 100..150.

@@ -14,7 +14,7 @@ namespace AsteroidsGame.Menus
     public class MainMenu : RhinoMenu
     {
         private int _focusIndex = 1;
-        private float gameTimeOffset = 0;
+        private float _slideOffset = 0;
         private Transition transDir = Transition.None;
 
         public MainMenu()
@@ -92,7 +92,7 @@ namespace AsteroidsGame.Menus
         }
 
         /// <summary>
-        /// Slides every item except the nebula background 20 pixels per call; gameTimeOffset tracks
+        /// Slides every item except the nebula background 20 pixels per call; _slideOffset tracks
         /// the total shift. Left and Right overshoot to -420 or 420 before opening the next menu,
         /// then Center walks back to 0 in 20-pixel steps and ends the slide.
         /// </summary>
@@ -102,11 +102,11 @@ namespace AsteroidsGame.Menus
             switch (transDir)
             {
                 case Transition.Left:
-                    if (gameTimeOffset >= -400)
+                    if (_slideOffset >= -400)
                     {
                         foreach (IMenuItem item in _menuItems.FindAll(mi => mi.Sprite.Handle != "nebula"))
                             item.Sprite.Position = new Vector2(item.Sprite.Position.X - 20, item.Sprite.Position.Y);
-                        gameTimeOffset -= 20;
+                        _slideOffset -= 20;
                     }
                     else
                     {
@@ -115,11 +115,11 @@ namespace AsteroidsGame.Menus
                     }
                     break;
                 case Transition.Right:
-                    if (gameTimeOffset <= 400)
+                    if (_slideOffset <= 400)
                     {
                         foreach (IMenuItem item in _menuItems.FindAll(mi => mi.Sprite.Handle != "nebula"))
                             item.Sprite.Position = new Vector2(item.Sprite.Position.X + 20, item.Sprite.Position.Y);
-                        gameTimeOffset += 20;
+                        _slideOffset += 20;
                     }
                     else
                     {
@@ -130,21 +130,21 @@ namespace AsteroidsGame.Menus
                 case Transition.Center:
                     // Exact float equality works only because the offset always changes by whole
                     // steps of 20.
-                    if (gameTimeOffset == 0)
+                    if (_slideOffset == 0)
                         transDir = Transition.None;
                     else
                     {
-                        if (gameTimeOffset <= 0)
+                        if (_slideOffset <= 0)
                         {
                             foreach (IMenuItem item in _menuItems.FindAll(mi => mi.Sprite.Handle != "nebula"))
                                 item.Sprite.Position = new Vector2(item.Sprite.Position.X + 20, item.Sprite.Position.Y);
-                            gameTimeOffset += 20;
+                            _slideOffset += 20;
                         }
-                        else if (gameTimeOffset >= 0)
+                        else if (_slideOffset >= 0)
                         {
                             foreach (IMenuItem item in _menuItems.FindAll(mi => mi.Sprite.Handle != "nebula"))
                                 item.Sprite.Position = new Vector2(item.Sprite.Position.X - 20, item.Sprite.Position.Y);
-                            gameTimeOffset -= 20;
+                            _slideOffset -= 20;
                         }
                     }
                     break;
