@@ -21,7 +21,7 @@ namespace AsteroidsGame.Game_Objects
         /// <summary>
         /// Initializes a FontEntity.
         /// </summary>
-        /// <param name="parameters">List of string containing [0] RhinoGraphicsManagerType as HUDText, [1] fontPath, [2] handle, [3] displayString, [4] leftPos, [5] topPos, [6] rotation, [7] xScale, [8] yScale, [9] alpha, 
+        /// <param name="parameters">List of string containing [0] RhinoGraphicsManagerType as HUDText, [1] fontPath, [2] handle, [3] displayString, [4] leftPos, [5] topPos, [6] rotation, [7] xScale, [8] yScale, [9] layer, 
         /// [10] isVis, [11] Super.parameters...
         /// </param>
         public HUDText(List<string> parameters)

@@ -10,7 +10,7 @@ namespace RhinoXNA.RhinoGraphics.Rhino2D
 {
     /// <summary>
     /// This is an entity that can be set as a player controlled character, an enemy character, a background object
-    /// or menu object - it can be drawn and a rectangular rectangleangle (bounding box) can be created around it
+    /// or menu object - it can be drawn and a rectangle (bounding box) can be created around it
     /// </summary>
     public abstract class SpriteEntity : IRhinoDrawable
     {
